@@ -1,5 +1,4 @@
 // Stands in for the host CMS's API: the view helpers that the plug-in and its view call.
-using System;
 using System.Text.Json;
 using System.Text.Json.Serialization;
 using Microsoft.AspNetCore.Html;
