@@ -7,7 +7,7 @@ namespace QuaraNo.Cms.GoogleServices
     public static class ServiceProviderExtensions
     {
         /// <summary>
-        /// Registers the script service, two of the consent choice providers and the tag manager
+        /// Registers the script service, the four consent choice providers and the tag manager
         /// service as single shared instances.
         /// </summary>
         public static IServiceCollection UseGoogleAnalytics(this IServiceCollection services)
@@ -16,6 +16,8 @@ namespace QuaraNo.Cms.GoogleServices
                 .AddSingleton<IGoogleAnalyticsScriptService, GoogleAnalyticsScriptService>()
                 .AddSingleton<GoogleAnalyticsUserData>()
                 .AddSingleton<GoogleAnalyticsPersonalization>()
+                .AddSingleton<GoogleAnalyticsStorage>()
+                .AddSingleton<GoogleAnalyticsAdStorage>()
                 .AddSingleton<TagManagerService>()
                 ;
 

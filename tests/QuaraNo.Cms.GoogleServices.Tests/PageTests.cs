@@ -28,6 +28,8 @@ namespace QuaraNo.Cms.GoogleServices.Tests
                 Assert.NotNull(host.App.Services.GetService<TagManagerService>());
                 Assert.NotNull(host.App.Services.GetService<GoogleAnalyticsUserData>());
                 Assert.NotNull(host.App.Services.GetService<GoogleAnalyticsPersonalization>());
+                Assert.NotNull(host.App.Services.GetService<GoogleAnalyticsStorage>());
+                Assert.NotNull(host.App.Services.GetService<GoogleAnalyticsAdStorage>());
                 Assert.Contains("</html>", await host.Get("/"));
             }
         }

@@ -70,7 +70,7 @@ namespace QuaraNo.Cms.GoogleServices.TagManager
                 return new HtmlString(html.ToString());
             }
 
-            return new HtmlString($"<-- Tag is missing for Tag Manager script -->");
+            return new HtmlString($"<!-- Tag is missing for Tag Manager script -->");
         }
 
         /// <summary>
