@@ -30,16 +30,14 @@ namespace QuaraNo.Cms.GoogleServices.Analytics
 
             // The fallback to analytics ids never applies, since the check above already needs tag
             // manager ids.
-            var gtm = siteOwner?.GoogleTagManager ?? siteOwner?.GoogleAnalyticsIDs;
-            var gtms = gtm;
+            var gtms = siteOwner?.GoogleTagManager ?? siteOwner?.GoogleAnalyticsIDs;
 
             var result = new System.Text.StringBuilder();
 
             // Google Tag Manager 
-            var f = CmsApplicationInfo.ApplicationProfile;
             // Uses the profile from construction, not the request. Non-production sites get a
             // comment script that sends nothing.
-            if (f == CmsApplicationProfile.Production)
+            if (CmsApplicationInfo.ApplicationProfile == CmsApplicationProfile.Production)
             {
                 result.Append("<script type=\"text/javascript\"><!--\n");
                 result.Append("\twindow.dataLayer = window.dataLayer || [];\n")
