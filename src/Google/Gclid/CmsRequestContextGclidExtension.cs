@@ -11,12 +11,12 @@ namespace QuaraNo.Cms.Google.Gclid
         {
             // The factory runs only when the request storage has no identifier yet, so the query
             // string is read and the session written at most once per request.
-            return requestContext.Storage<AdwordIdentifier>(new CreateStorageObjectByTypeDelegate<AdwordIdentifier>(() =>
+            return requestContext.Storage<AdwordIdentifier>(() =>
             {
                 var identifier = new AdwordIdentifier();
                 identifier.ValidateAndSet(requestContext);
                 return identifier;
-            }));
+            });
         }
 
         public static string GetGclidFromSession(this CmsRequestContext requestContext)

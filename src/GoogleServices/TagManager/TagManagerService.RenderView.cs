@@ -37,7 +37,7 @@ namespace QuaraNo.Cms.GoogleServices.TagManager
         /// Renders the fixed template path with the given model. Tests or callers can pass their
         /// own renderer and model.
         /// </summary>
-        public static string RenderView(QuaraNo.Cms.TemplateEngines.IViewRenderService viewRenderer, TagManagerViewRenderModel context)
+        public static string RenderView(IViewRenderService viewRenderer, TagManagerViewRenderModel context)
         {
             return viewRenderer.RenderToString(TagManagerTemplateViewPath, context);
         }

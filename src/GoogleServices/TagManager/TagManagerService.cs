@@ -30,7 +30,7 @@ namespace QuaraNo.Cms.GoogleServices.TagManager
         public TagManagerService()
         {
             // DateModified on both tables are the dependencies that drop the cache.
-            _cacheDomainTagScript = new CacheMethodOutput<ConcurrentDictionary<uint, string>>() { Dependencies = new System.Collections.Generic.List<iEntityField>() { DomainFields.DateModified, DomainDnsFields.DateModified } };
+            _cacheDomainTagScript = new CacheMethodOutput<ConcurrentDictionary<uint, string>>() { Dependencies = new List<iEntityField>() { DomainFields.DateModified, DomainDnsFields.DateModified } };
         }
 
         public IHtmlContent RenderEndOfHead(IHtmlHelper htmlHelper, CmsRequestContext requestContext, ViewNodeModel model)
@@ -70,7 +70,7 @@ namespace QuaraNo.Cms.GoogleServices.TagManager
                 return new HtmlString(html.ToString());
             }
 
-            return new HtmlString($"<!-- Tag is missing for Tag Manager script -->");
+            return new HtmlString("<!-- Tag is missing for Tag Manager script -->");
         }
 
         /// <summary>
