@@ -8,7 +8,7 @@ using Xunit;
 namespace QuaraNo.Cms.GoogleServices.Tests
 {
     /// <summary>
-    /// Each job of the plug-in, through the example host's page.
+    /// Each feature of the plug-in, through the example host's page.
     /// </summary>
     public class PageTests
     {

@@ -6,7 +6,7 @@ namespace QuaraNo.Cms.GoogleServices.Analytics
     public interface IGoogleAnalyticsScriptService
     {
         /// <summary>
-        /// Load the scrip required for Google Analytics. 
+        /// Load the script required for Google Analytics. 
         /// </summary>
         /// <param name="requestContext"></param>
         /// <param name="siteOwner"></param>

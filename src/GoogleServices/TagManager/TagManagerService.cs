@@ -74,7 +74,7 @@ namespace QuaraNo.Cms.GoogleServices.TagManager
         }
 
         /// <summary>
-        /// This is the Google Tag Manager script by computer to the view. Is is usually on the end of the end
+        /// Renders the Google Tag Manager consent template, usually at the end of the view.
         /// </summary>
         /// <param name="htmlHelper"></param>
         /// <param name="requestContext"></param>
